@@ -1,0 +1,10 @@
+namespace rateClickService
+{
+    internal static class program
+    {
+        public static void Main()
+        {
+            rateClickService.Main.Main_Method();
+        }
+    }
+}
