@@ -22,7 +22,7 @@ namespace rateClickTests
             File.Delete(this.serviceLog);
         }
 
-        // Writes rateClick.xml where ratesUpdater reads it: companies A and companyB, folders in this.folder.
+        // Writes rateClick.xml where ratesUpdater reads it, naming companies A and companyB in this.folder.
         private void configure(int runHour, string currencies = "USD,JPY", string companyB = "B")
         {
             string company = "<company server='" + this.folder + "' dbServerType='dst_MSSQL2019' companyDB='{0}' userName='u' password='p' />";
