@@ -65,6 +65,7 @@ namespace rateClickService
 
         protected override void OnStop()
         {
+            this.mainTimer.Dispose();
             EventLog.WriteEntry("rateClick service Stopped.", EventLogEntryType.Information);
         }
 

@@ -5,6 +5,7 @@ namespace rateClickTests
     using System;
     using System.IO;
     using System.Reflection;
+    using System.Threading;
     using Xunit;
 
     public class serviceTests
@@ -38,16 +39,20 @@ namespace rateClickTests
         }
 
         [Fact]
-        public void startLoadsTodaysRatesIntoEveryCompany()
+        public void startLoadsTodaysRatesIntoEveryCompanyAndStopEndsTheTimer()
         {
             this.configure((DateTime.Now.Hour + 1) % 24);
-            new service().start();
+            service service = new service();
+            service.start();
             string today = string.Format("{0:yyyy-MM-dd} ", DateTime.Today);
             foreach (string company in new[] { "A", "B" })
             {
                 Assert.Equal(new[] { today + "USD 3.5", today + "JPY 0.025" }, this.rates(company));
                 Assert.Contains(company + " JPY 0.025", File.ReadAllText(this.serviceLog));
             }
+            service.stop();
+            Timer timer = (Timer)typeof(Main).GetField("mainTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service);
+            Assert.Throws<ObjectDisposedException>(() => timer.Change(0, Timeout.Infinite));
         }
 
         [Fact]
@@ -79,12 +84,17 @@ namespace rateClickTests
             Assert.Contains(error.Message, File.ReadAllText(updater.logFileName));
         }
 
-        // The service as the service host drives it: OnStart, and a tick of its timer.
+        // The service as the service host drives it: OnStart, OnStop, and a tick of its timer.
         private class service : Main
         {
             public void start()
             {
                 this.OnStart(new string[0]);
+            }
+
+            public void stop()
+            {
+                this.OnStop();
             }
 
             public void tick()
