@@ -59,7 +59,7 @@ namespace rateClickService
             this.timerTick(null);
             // First callback fires immediately, then every 600000 ms (10 minutes), so the
             // configured hour is seen several times while it lasts.
-            this.mainTimer = new System.Threading.Timer(new TimerCallback(this.timerTick), this, 0, 0x927c0);
+            this.mainTimer = new System.Threading.Timer(new TimerCallback(this.timerTick), this, 0, Time_Interval_in_Miliseconds);
             EventLog.WriteEntry("rateClick service Started.", EventLogEntryType.Information);
         }
 
