@@ -92,7 +92,7 @@ namespace rateClickService
                     // passes through finally, clearing the running flag.
                     if ((sender != null) && (DateAndTime.Now.Hour != this.ratesUpdater.runHour))
                         return;
-                    this.ratesUpdater.logFileName = Conversions.ToString(Operators.ConcatenateObject(this.logDirectory, this.logFileName));
+                    this.ratesUpdater.logFileName = this.logDirectory + this.logFileName;
                     this.ratesUpdater.exceptionHandling = 1;
                     this.ratesUpdater.logOption = 1;
 
@@ -107,7 +107,7 @@ namespace rateClickService
                     ProjectData.SetProjectError(ex);
                     // Points to the dated log file; the exception itself is not written to the
                     // event log.
-                    EventLog.WriteEntry("rateClick service Error! See log file: " + Conversions.ToString(Operators.ConcatenateObject(this.logDirectory, this.logFileName)), EventLogEntryType.Error);
+                    EventLog.WriteEntry("rateClick service Error! See log file: " + this.logDirectory + this.logFileName, EventLogEntryType.Error);
                     ProjectData.ClearProjectError();
                 }
                 finally
