@@ -77,7 +77,7 @@ namespace rateClickService
                 return;
             // Only a date change matters: once a run succeeds, later ticks on the same day do
             // nothing.
-            if (DateTime.Compare(this.lastSuccessfulUpdate.Date, DateAndTime.Now.Date) != 0)
+            if (this.lastSuccessfulUpdate.Date != DateAndTime.Now.Date)
             {
                 if (!Directory.Exists(this.logDirectory))
                     Directory.CreateDirectory(this.logDirectory);
