@@ -118,7 +118,7 @@ namespace rateClickService
         }
 
 
-        // Properties
+        // Fields
         private IContainer components;
         private rateClick.ratesUpdater ratesUpdater;
         private const int Time_Interval_in_Miliseconds = 0x927c0;

@@ -74,7 +74,7 @@ namespace rateClickService
         }
 
 
-        // Properties
+        // Fields
         private IContainer components;
         [AccessedThroughProperty("ServiceProcessInstaller1")]
         private ServiceProcessInstaller _ServiceProcessInstaller1;

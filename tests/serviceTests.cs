@@ -104,7 +104,7 @@ namespace rateClickTests
         }
 
 
-        // Properties
+        // Fields
         private string folder;
         private string serviceLog;
     }

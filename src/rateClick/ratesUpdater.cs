@@ -89,7 +89,7 @@ namespace rateClick
         }
 
 
-        // Properties
+        // Fields
         public int runHour;
         public string logFileName;
         public int exceptionHandling;

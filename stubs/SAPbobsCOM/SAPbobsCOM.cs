@@ -48,7 +48,7 @@ namespace SAPbobsCOM
             return new SBObob(this.database);
         }
 
-        // Properties
+        // Fields
         private string database;
         private string lastError;
     }
@@ -65,7 +65,7 @@ namespace SAPbobsCOM
             File.AppendAllText(Path.Combine(this.database, "ORTT.txt"), string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd} {1} {2}\n", date, currency, rate));
         }
 
-        // Properties
+        // Fields
         private string database;
     }
 }
